@@ -11,6 +11,7 @@ public class Move_In_X_Axis : MonoBehaviour {
     void Start () {
 
         _Trans = transform;
+        IdealPos = _Trans.position;
 
     }
 	

@@ -70,6 +70,8 @@ public class Track_Manager_Script : MonoBehaviour
 
     void OnEnable()
     {
+        // Each car holds its own copy; the one whose car is racing serves the others' calls.
+        Track_Manager_Script_Instance = this;
 
         if (UI_Manager.is_Restart_Flag == true)
         {

@@ -1235,6 +1235,14 @@ public class UI_Manager : MonoBehaviour
 		Coin_Manager_Script.Instance.isMagnet_Effect = false;
 		Coin_Manager_Script.Instance.Get_Coin_Position ();
 		Coin_Manager_Script.Instance.Random_Coin_Generation ();
+		// A fresh race stores the chosen car's lives, Life_Counter + 1, for Check_Life and shows
+		// that many life icons.
+		Race_UI_Manager_Script.Car_Life_Counter = Life_Counter + 1;
+		PlayerPrefsX.SetInt ("Car_Life_Prefs", Race_UI_Manager_Script.Car_Life_Counter);
+		PlayerPrefsX.Save ();
+		for (int i = 0; i < Track_Manager_Script.Track_Manager_Script_Instance.Life_On.Length; i++) {
+			Track_Manager_Script.Track_Manager_Script_Instance.Life_On [i].GetComponent<Renderer> ().enabled = i < Race_UI_Manager_Script.Car_Life_Counter;
+		}
 	}
 	/// <summary>
 	/// Without an Avail_Coin key, the in-memory Available_Coin is increased by add_coins plus this

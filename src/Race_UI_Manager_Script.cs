@@ -1,0 +1,71 @@
+using UnityEngine;
+using CALBEVIK;
+
+/// <summary>
+/// The race HUD: its pause, fog and protect buttons, and the race state other scripts share.
+/// </summary>
+public class Race_UI_Manager_Script : MonoBehaviour
+{
+    public static bool isPause;
+    public static bool isProtectEffect;
+    public static int Car_Life_Counter;
+
+    public Transform Pause_Screen_Target;
+
+    /// <summary>
+    /// The mirror of UI_Manager.Game_Resume_Fun: the race stops and the menu camera shows the pause
+    /// screen.
+    /// </summary>
+    public void Action_Race_Pause_Button()
+    {
+        Sound_Manager_Script.Instance.Race_Btn_Sound();
+        isPause = true;
+        Screen_ID_Manager.Active_Screen(4);
+        UI_Manager.Instance.Speed_Manager_Script_Obj.SetActive(false);
+        UI_Manager.Instance.Race_UI_Cam.gameObject.SetActive(false);
+        UI_Manager.Instance.Main_Cam.gameObject.SetActive(false);
+        UI_Manager.Instance.UI_Cam.gameObject.SetActive(true);
+        UI_Manager.Instance.UI_Cam.transform.position = Pause_Screen_Target.position;
+        UI_Manager.Instance.UI_Manager_Script_Obj.SetActive(true);
+        UI_Manager.Instance.Race_UI_Cam_Script_Obj.SetActive(false);
+    }
+
+    /// <summary>
+    /// Uses one stored Fog item to clear the fog; isFog is cleared so the next fog can come.
+    /// </summary>
+    public void Action_Race_Fog_Button()
+    {
+        Sound_Manager_Script.Instance.Race_Btn_Sound();
+        int fog_count;
+        PlayerPrefsX.GetInt("Fog_Counter_Prefs", out fog_count);
+        if (fog_count > 0)
+        {
+            fog_count--;
+            PlayerPrefsX.SetInt("Fog_Counter_Prefs", fog_count);
+            PlayerPrefsX.Save();
+            UI_Manager.Instance.Race_Fog_Counter_Text.text = fog_count.ToString();
+            Speed_Manager_Script.isFog = false;
+            UI_Manager.Instance.Fake_Fog.SetActive(false);
+        }
+    }
+
+    /// <summary>
+    /// Uses one stored Protect item and shows the protection particle.
+    /// </summary>
+    public void Action_Race_Protect_Button()
+    {
+        Sound_Manager_Script.Instance.Race_Btn_Sound();
+        int protect_count;
+        PlayerPrefsX.GetInt("Protect_Counter_Prefs", out protect_count);
+        if (protect_count > 0)
+        {
+            protect_count--;
+            PlayerPrefsX.SetInt("Protect_Counter_Prefs", protect_count);
+            PlayerPrefsX.Save();
+            UI_Manager.Instance.Race_Protect_Counter_Text.text = protect_count.ToString();
+            isProtectEffect = true;
+            Track_Manager_Script.Track_Manager_Script_Instance.Protect_Particle.gameObject.SetActive(true);
+            Track_Manager_Script.Track_Manager_Script_Instance.Protect_Particle.Play();
+        }
+    }
+}
