@@ -210,9 +210,9 @@ public class UI_Manager : MonoBehaviour
 		// While this flag is set, the option handlers below skip their click sound, so restoring
 		// saved settings at launch plays no button noise.
 		isFirstTimeGameStart = true;
-		// Called before the saved settings are read, so right-handed placement is the default when
-		// no handedness has been stored yet.
-		Action_Right_Hand_Button ();
+		// Right-handed placement is the default when no handedness has been stored yet; a stored
+		// choice is applied below.
+		if (!PlayerPrefs.HasKey ("Handed_Status_Prefs")) Action_Right_Hand_Button ();
 		// Must run while isFirstTimeGameStart is still true; clearing the flag first would play a
 		// click for every restored setting.
 		Option_Screen_Previous_Setting();

@@ -53,7 +53,19 @@ public abstract class GameTest : IDisposable
         return text.ToString();
     }
 
-    protected static T Get<T>(string name) where T : class => GameObject.Find(name)?.GetComponent<T>();
+    /// <summary>A component of the scene's object of that name, shown or not.</summary>
+    protected static T Get<T>(string name) where T : class => Engine.AllObjects().First(g => g.name == name).GetComponent<T>();
+
+    protected static GameObject Object(string name) => Engine.AllObjects().First(g => g.name == name);
+
+    protected void Seed(string key, int value)
+    {
+        PlayerPrefs.SetInt(key, value);
+        PlayerPrefs.Save();
+    }
+
+    /// <summary>From the home screen to the end of the race's countdown.</summary>
+    protected void StartRace() => Do("Action_Start_Play_Button", "Action_Game_Play_Button", "wait 3.5");
 
     public void Dispose()
     {
