@@ -284,7 +284,7 @@ public class GameScene
             var piece = Obj("Track_" + (i + 1), track_parent, Vector3.zero, i == 0);
             var road = Shape("Road", piece.transform, new Vector3(0, 0, Track_Length / 2 - 36));
             road.gameObject.AddComponent<MeshFilter>().mesh.uv2 = new[] { new Vector2(0, 0), new Vector2(1, 0), new Vector2(0, 1), new Vector2(1, 1) };
-            road.lightmapScaleOffset = new Vector4(0.5f, 0.5f, 0.25f * (i % 2), 0.25f * (i / 2 % 2));
+            road.lightmapScaleOffset = new Vector4(0.5f, 0.5f, 0.25f, 0.125f);
             if (i == 0) road.gameObject.AddComponent<LightMapUV>();
             Box(Obj("Track_" + (i + 1) + "_Collider", piece.transform, new Vector3(0, 1, Track_Length - 72)), new Vector3(10, 4, 2), true);
             Box(Obj("Track_Left_Collider", piece.transform, new Vector3(-6, 1, Track_Length / 2 - 36)), new Vector3(1, 4, Track_Length), false);
