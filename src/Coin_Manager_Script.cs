@@ -59,6 +59,9 @@ public class Coin_Manager_Script : MonoBehaviour {
     void Awake()
     {
         Instance = this;
+        // A car raced for the first time after a restart re-places the coins in OnEnable, before
+        // its Start, so the layout is recorded here.
+        Get_Coin_Position();
     }
 
     void OnEnable()
@@ -123,22 +126,22 @@ public class Coin_Manager_Script : MonoBehaviour {
 
         for (int i = 0; i < Curved_Coin_Group1.Length; ++i)
         {
-            Curved_Coin_1_Position[i] = Curved_Coin_Group1[i].transform.position;
+            Curved_Coin_1_Position[i] = Curved_Coin_Group1[i].transform.localPosition;
         }
 
         for (int j = 0; j < Stright_Coin_Group1.Length; ++j)
         {
-            Stright_Coin_1_Position[j] = Stright_Coin_Group1[j].transform.position;
+            Stright_Coin_1_Position[j] = Stright_Coin_Group1[j].transform.localPosition;
         }
 
         for (int k = 0; k < Stright_Coin_Group2.Length; ++k)
         {
-            Stright_Coin_2_Position[k] = Stright_Coin_Group2[k].transform.position;
+            Stright_Coin_2_Position[k] = Stright_Coin_Group2[k].transform.localPosition;
         }
 
         for (int l = 0; l < Stright_Coin_Group3.Length; ++l)
         {
-            Stright_Coin_3_Position[l] = Stright_Coin_Group3[l].transform.position;
+            Stright_Coin_3_Position[l] = Stright_Coin_Group3[l].transform.localPosition;
         }
     }
     public void Random_Coin_Generation()

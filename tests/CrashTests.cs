@@ -202,4 +202,18 @@ public class CrashTests : GameTest
         Assert.Equal("Button", Sound_Manager_Script.Instance.Race_Btn_Audio_Source.clip.name);
         Assert.True(Sound_Manager_Script.Instance.Race_Btn_Audio_Source.isPlaying);
     }
+
+    [Fact]
+    public void A_car_first_raced_after_a_game_over_collects_its_coins()
+    {
+        Seed("Avail_Coin", 1000);
+        Restart();
+        StartRace();
+        Do("wait 1");
+        Into_The_Wall();
+        Do("wait 4.1", "Action_Game_Over_Menu_Button", "Action_Start_Play_Button", "Action_Car_Selection_Next_Button", "Action_Car_Selection_Button");
+        Do("Action_Game_Play_Button", "wait 4.5");
+        Assert.True(Coin_Manager_Script.coin_counter > 0);
+        Assert.Equal(Scene.Stright_Coin.position.z, Scene.Stright_Coin.GetChild(0).GetChild(1).position.z - 4);
+    }
 }

@@ -124,4 +124,21 @@ public class RaceTests : GameTest
             Assert.Equal(System.Array.IndexOf(Scene.Tracks, current) + 1, Track_Manager_Script.Current_Track_Number);
         }
     }
+
+    [Fact]
+    public void Menu_and_race_cues_play_on_their_sources()
+    {
+        var music = Sound_Manager_Script.Instance.Game_AudioSource[0];
+        Do("Action_Start_Option_Button");
+        Assert.Equal("Button", Car_Audio.clip.name);
+        Assert.True(Car_Audio.isPlaying && !Car_Audio.loop);
+        Do("Action_Option_Back_Button", "Action_Start_Play_Button");
+        Assert.Equal("Idle_Car_1", music.clip.name);
+        Do("wait 1.1", "Action_Game_Play_Button");
+        Assert.False(music.isPlaying);
+        Assert.True(Car_Audio.isPlaying);
+        Do("wait 3.5", "press UpArrow", "wait 1", "Action_Race_Pause_Button");
+        Assert.False(Car_Audio.isPlaying);
+        Assert.Equal(1f, Car_Audio.pitch);
+    }
 }
