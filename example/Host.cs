@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -18,7 +19,25 @@ public static class Host
         var scene = GameScene.Build();
         Engine.Load();
         Engine.Frame();
+        in_view = new HashSet<Renderer>(Engine.Visible);
         return scene;
+    }
+
+    static HashSet<Renderer> in_view;
+
+    /// <summary>
+    /// Runs frames for the given seconds, printing each text as it comes into view.
+    /// </summary>
+    static void Wait(float seconds, TextWriter output)
+    {
+        for (int n = Math.Max(1, (int)Math.Round(seconds / Engine.Step)); n > 0; n--)
+        {
+            Engine.Frame();
+            foreach (var r in Engine.Visible)
+                if (!in_view.Contains(r) && r.GetComponent<TextMesh>() is TextMesh text)
+                    output.WriteLine($"  [{Time.time:0.00} s] {r.name}: {text.text}");
+            in_view = new HashSet<Renderer>(Engine.Visible);
+        }
     }
 
     static float Number(string text) => float.Parse(text, CultureInfo.InvariantCulture);
@@ -33,14 +52,14 @@ public static class Host
         if (words.Length == 0 || words[0].StartsWith("#")) return;
         switch (words[0])
         {
-            case "wait": Engine.Run(Number(words[1])); break;
+            case "wait": Wait(Number(words[1]), output); break;
             case "press": Input.SetKey(Enum.Parse<KeyCode>(words[1]), true); break;
             case "release": Input.SetKey(Enum.Parse<KeyCode>(words[1]), false); break;
             case "tap":
                 Input.SetKey(Enum.Parse<KeyCode>(words[1]), true);
-                Engine.Frame();
+                Wait(Engine.Step, output);
                 Input.SetKey(Enum.Parse<KeyCode>(words[1]), false);
-                Engine.Frame();
+                Wait(Engine.Step, output);
                 break;
             case "tilt": Input.acceleration = new Vector3(Number(words[1]), 0, 0); break;
             case "wheel": Input.Scroll(Number(words[1])); break;

@@ -50,12 +50,6 @@ namespace UnityEngine
             foreach (var r in roots.ToList()) r.Activate();
         }
 
-        /// <summary>Runs frames for the given seconds of game time.</summary>
-        public static void Run(float seconds)
-        {
-            for (int n = Math.Max(1, (int)Math.Round(seconds / Step)); n > 0; n--) Frame();
-        }
-
         static List<MonoBehaviour> Live() => AllObjects().Where(g => g.activeInHierarchy)
             .SelectMany(g => g.components.OfType<MonoBehaviour>()).Where(b => b.enabled).ToList();
 
@@ -201,6 +195,9 @@ namespace UnityEngine
             if (r.destroyed) return;
             foreach (var s in r.gameObject.components.OfType<MonoBehaviour>().ToList()) s.Send(message);
         }
+
+        /// <summary>The renderers in view of an active camera at the end of the last frame.</summary>
+        public static IEnumerable<Renderer> Visible => seen;
 
         /// <summary>Is this renderer shown and in view of an active camera now?</summary>
         public static bool IsVisible(Renderer r) => r.enabled && r.gameObject.activeInHierarchy && AllObjects().Where(g => g.activeInHierarchy)

@@ -157,8 +157,6 @@ namespace UnityEngine
         {
             foreach (var c in components.OfType<MonoBehaviour>().ToList()) c.Send(method);
         }
-
-        public bool CompareTag(string t) => tag == t;
     }
 
     public class Component : Object
@@ -181,7 +179,6 @@ namespace UnityEngine
 
         public T GetComponent<T>() where T : class => gameObject.GetComponent<T>();
         public bool CompareTag(string t) => gameObject.tag == t;
-        public void SendMessage(string method) => gameObject.SendMessage(method);
     }
 
     public class Behaviour : Component
@@ -269,7 +266,7 @@ namespace UnityEngine
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
 
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         Transform parentTransform;
         internal readonly List<Transform> children = new List<Transform>();
@@ -279,7 +276,6 @@ namespace UnityEngine
         public Transform parent => parentTransform;
         public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
-        public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
 
         public void SetParent(Transform newParent)
         {
