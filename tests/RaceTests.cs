@@ -60,6 +60,10 @@ public class RaceTests : GameTest
         Assert.False(Scene.Cars[0].GetChild(0).GetComponent<ParticleSystem>().isPlaying);
         Assert.Equal(1f, Car_Audio.pitch, 1);
         Assert.Equal(Speed.Min_Speed, Speed.Current_Speed, 0);
+        Do("mouse down 400 240", "wait 1");
+        Assert.True(Scene.Cars[0].GetChild(0).GetComponent<ParticleSystem>().isPlaying);
+        Assert.True(Speed.Current_Speed > Speed.Min_Speed + 1);
+        Assert.True(Car_Audio.pitch > 1.1f);
     }
 
     [Fact]
