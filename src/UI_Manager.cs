@@ -629,7 +629,8 @@ public class UI_Manager : MonoBehaviour
 	/// Car 0 is free and is always marked purchased. Cars 1 to 4 are read from
 	/// Purchased_Car_Prefs_N, where 0 means not owned and 1 means owned. An unowned car is bought
 	/// only if total coins are at least its car_amount; otherwise the alert screen opens.
-	/// Life_Counter is 0 for cars 0 and 1, 1 for cars 2 and 3, and 2 for car 4.
+	/// Life_Counter is 0 for cars 0 and 1, 1 for cars 2 and 3, and 2 for car 4, set when the car is
+	/// chosen.
 	/// </summary>
 	public void Action_Car_Selection_Button (){
 		Sound_Manager_Script.Instance.Btn_Sound ();
@@ -655,13 +656,14 @@ public class UI_Manager : MonoBehaviour
 					Active_Selected_Car_In_Playarea ();
 					OneTimeSelected = true;
 				} else {
+					// The car stays unbought, so the lives of the car already chosen stay too.
 					Alert_Screen.SetActive (true);
+					return;
 				}
 			} else if (Purchased_Car_Int_temp [selected_car_number] == 1) {
 				Debug.Log ("This car already purchased");
 				Active_Selected_Car_In_Playarea ();
 			}
-			// Life_Counter is set even when the purchase fails or the alert screen is shown.
 			Life_Counter = 0;
 		} else if (selected_car_number == 2) {
 			PlayerPrefsX.GetInt ("Purchased_Car_Prefs_2", out Purchased_Car_Int_temp [selected_car_number]);
@@ -676,6 +678,7 @@ public class UI_Manager : MonoBehaviour
 					OneTimeSelected = true;
 				} else {
 					Alert_Screen.SetActive (true);
+					return;
 				}
 			} else if (Purchased_Car_Int_temp [selected_car_number] == 1) {
 				Active_Selected_Car_In_Playarea ();
@@ -693,6 +696,7 @@ public class UI_Manager : MonoBehaviour
 					OneTimeSelected = true;
 				} else {
 					Alert_Screen.SetActive (true);
+					return;
 				}
 			} else if (Purchased_Car_Int_temp [selected_car_number] == 1) {
 				Active_Selected_Car_In_Playarea ();
@@ -711,6 +715,7 @@ public class UI_Manager : MonoBehaviour
 					OneTimeSelected = true;
 				} else {
 					Alert_Screen.SetActive (true);
+					return;
 				}
 			} else if (Purchased_Car_Int_temp [selected_car_number] == 1) {
 				Active_Selected_Car_In_Playarea ();

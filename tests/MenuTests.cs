@@ -154,6 +154,8 @@ public class MenuTests : GameTest
         Assert.Equal(2499, Score_Manager.Instance.Total_Coin());
         Assert.Equal(0, UI_Manager.car_number_final);
         Assert.Equal(0, PlayerPrefs.GetInt("Purchased_Car_Prefs_2"));
+        Do("Action_Get_More_No_Button", "Action_Game_Play_Button");
+        Assert.Equal(1, PlayerPrefs.GetInt("Car_Life_Prefs"));
     }
 
     [Fact]
