@@ -204,9 +204,9 @@ public class CrashTests : GameTest
     }
 
     [Fact]
-    public void A_car_first_raced_after_a_game_over_collects_its_coins()
+    public void Cars_switched_between_races_collect_their_coins_and_are_repaired()
     {
-        Seed("Avail_Coin", 1000);
+        Seed("Avail_Coin", 1400);
         Restart();
         StartRace();
         Do("wait 1");
@@ -215,5 +215,13 @@ public class CrashTests : GameTest
         Do("Action_Game_Play_Button", "wait 4.5");
         Assert.True(Coin_Manager_Script.coin_counter > 0);
         Assert.Equal(Scene.Stright_Coin.position.z, Scene.Stright_Coin.GetChild(0).GetChild(1).position.z - 4);
+        Into_The_Wall();
+        Do("wait 4.1", "Action_Game_Over_Menu_Button", "Action_Start_Play_Button", "Action_Car_Selection_Previous_Button", "Action_Car_Selection_Button");
+        Do("Action_Game_Play_Button", "wait 4.5");
+        Into_The_Wall();
+        Do("wait 4.1", "Action_Repair_Button", "Action_Repair_Continue_Yes_Button", "wait 0.25");
+        Assert.Equal(8, Screen_ID_Manager.Active_Screen_Id);
+        Assert.Equal(0f, Scene.Cars[0].localPosition.x, 1);
+        Assert.True(Scene.Cars[0].GetComponent<Rigidbody>().isKinematic);
     }
 }
