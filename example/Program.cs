@@ -11,5 +11,12 @@ string line;
 while ((line = Console.ReadLine()) != null)
 {
     Console.WriteLine("> " + line);
-    Host.Execute(line, Console.Out);
+    try
+    {
+        Host.Execute(line, Console.Out);
+    }
+    catch (Exception e) when (e is FormatException || e is ArgumentException || e is IndexOutOfRangeException)
+    {
+        Console.WriteLine("Not understood: " + line);
+    }
 }

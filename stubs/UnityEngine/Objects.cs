@@ -225,8 +225,9 @@ namespace UnityEngine
             if (m == null || destroyed) return null;
             try
             {
-                var pars = m.GetParameters();
-                return m.Invoke(this, pars.Length == 0 ? null : args.Take(pars.Length).ToArray());
+                var values = new object[m.GetParameters().Length];
+                Array.Copy(args, values, Math.Min(args.Length, values.Length));
+                return m.Invoke(this, values);
             }
             catch (TargetInvocationException e)
             {
