@@ -35,15 +35,8 @@ public class Race_UI_Manager_Script : MonoBehaviour
     /// </summary>
     public void Action_Race_Fog_Button()
     {
-        Sound_Manager_Script.Instance.Race_Btn_Sound();
-        int fog_count;
-        PlayerPrefsX.GetInt("Fog_Counter_Prefs", out fog_count);
-        if (fog_count > 0)
+        if (Use_Item("Fog_Counter_Prefs", UI_Manager.Instance.Race_Fog_Counter_Text))
         {
-            fog_count--;
-            PlayerPrefsX.SetInt("Fog_Counter_Prefs", fog_count);
-            PlayerPrefsX.Save();
-            UI_Manager.Instance.Race_Fog_Counter_Text.text = fog_count.ToString();
             Speed_Manager_Script.isFog = false;
             UI_Manager.Instance.Fake_Fog.SetActive(false);
         }
@@ -54,18 +47,30 @@ public class Race_UI_Manager_Script : MonoBehaviour
     /// </summary>
     public void Action_Race_Protect_Button()
     {
-        Sound_Manager_Script.Instance.Race_Btn_Sound();
-        int protect_count;
-        PlayerPrefsX.GetInt("Protect_Counter_Prefs", out protect_count);
-        if (protect_count > 0)
+        if (Use_Item("Protect_Counter_Prefs", UI_Manager.Instance.Race_Protect_Counter_Text))
         {
-            protect_count--;
-            PlayerPrefsX.SetInt("Protect_Counter_Prefs", protect_count);
-            PlayerPrefsX.Save();
-            UI_Manager.Instance.Race_Protect_Counter_Text.text = protect_count.ToString();
             isProtectEffect = true;
             Track_Manager_Script.Track_Manager_Script_Instance.Protect_Particle.gameObject.SetActive(true);
             Track_Manager_Script.Track_Manager_Script_Instance.Protect_Particle.Play();
         }
+    }
+
+    /// <summary>
+    /// Takes one item from the stored count and shows what is left; false when none is stored.
+    /// </summary>
+    bool Use_Item(string counter_key, TextMesh counter_text)
+    {
+        Sound_Manager_Script.Instance.Race_Btn_Sound();
+        int count;
+        PlayerPrefsX.GetInt(counter_key, out count);
+        if (count <= 0)
+        {
+            return false;
+        }
+        count--;
+        PlayerPrefsX.SetInt(counter_key, count);
+        PlayerPrefsX.Save();
+        counter_text.text = count.ToString();
+        return true;
     }
 }

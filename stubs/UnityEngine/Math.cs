@@ -140,6 +140,5 @@ namespace UnityEngine
         static System.Random rng = new System.Random();
         /// <summary>Whole numbers from min up to, not including, max.</summary>
         public static int Range(int min, int max) => max <= min ? min : rng.Next(min, max);
-        public static float Range(float min, float max) => min + (float)rng.NextDouble() * (max - min);
     }
 }

@@ -142,6 +142,5 @@ namespace UnityEngine
         public static void SetInt(string key, int value) => Values[key] = value.ToString(CultureInfo.InvariantCulture);
         public static void SetString(string key, string value) => Values[key] = value.Replace('\n', ' ').Replace('\t', ' ');
         public static void Save() => File.WriteAllLines(file, Values.Select(p => p.Key + "\t" + p.Value));
-        public static void DeleteAll() { Values.Clear(); Save(); }
     }
 }

@@ -163,7 +163,6 @@ namespace UnityEngine
     {
         public GameObject gameObject { get; private set; }
         public Transform transform => gameObject.transform;
-        public string tag { get => gameObject.tag; set => gameObject.tag = value; }
 
         internal virtual void Attach(GameObject owner) { gameObject = owner; name = owner.name; }
 
