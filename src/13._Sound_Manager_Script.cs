@@ -62,6 +62,8 @@ public class Sound_Manager_Script : MonoBehaviour
 
     public void Play_Btn_Sound()
     {
+        Game_AudioSource[1].loop  = false;
+
         Game_AudioSource[1].clip = Game_AudioClip[1];
 
         Game_AudioSource[1].Play();

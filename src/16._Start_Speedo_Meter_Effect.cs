@@ -16,7 +16,7 @@ public class Start_Speedo_Meter_Effect : MonoBehaviour
     {
         is_Backward = true;
         Speedo_Meter_Speed = 100.0f;
-        Start_Speedo_Meter_Arrow_Empty.Rotate(0f, 0f, 0f);
+        Start_Speedo_Meter_Arrow_Empty.localEulerAngles = Vector3.zero;
     }
 
     void Update()

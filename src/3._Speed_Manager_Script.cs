@@ -165,14 +165,16 @@ public class Speed_Manager_Script : MonoBehaviour
 
 		if(UI_Manager.is_Restart_Flag)
 		{
-			// On restart the follow target returns to the origin, and the distance and speed-step
-			// state is reset so speed-ups begin again at 500.
+			// On restart the follow target returns to the origin, and the distance, speed-step
+			// and fog state is reset so speed-ups begin again at 500 and fog past 3000.
 			Car_To_Be_Follow.position = Vector3.zero;
 
 			car_z = Car_To_Be_Follow.position.z;
 
 			speedflag=false;
 			dis_speed = 500;
+			fog_range = 3000;
+			isFog = false;
 			oneX = false;
 			twoX = false;
 			threeX = false;

@@ -102,7 +102,7 @@ public class AI_Manager : MonoBehaviour {
 
     private void AI_Checking()
     {
-        if (Physics.Raycast(_transform.position, new Vector3(_transform.position.x, _transform.position.y + 0.5f, _transform.position.z + 100f), out hit, 500f))
+        if (Physics.Raycast(_transform.position, new Vector3(_transform.position.x, _transform.position.y + 0.5f, _transform.position.z + 100f) - _transform.position, out hit, 500f))
         {
             // isChange gates AI_Turn and AI_Setup. It turns false when the ray hits something on
             // AI_Layer and true when it hits anything else. If nothing is hit, it keeps its last
@@ -137,7 +137,7 @@ public class AI_Manager : MonoBehaviour {
     {
         if (Speed_Manager_Script.game_score > 2000.0f)
         {
-            StartCoroutine(AI_Turn());
+            StartCoroutine("AI_Turn");
         }
 
         isTenflag = true;
@@ -200,7 +200,7 @@ public class AI_Manager : MonoBehaviour {
             {
 
                 var go = _s._transform.position;
-                isTrue = (Mathf.Pow(pos.x - go.x, 2) + Mathf.Pow(pos.z - go.z, 2)) < _sqrRadius ? true : false;
+                isTrue = (Mathf.Pow(pos.x - go.x, 2) + Mathf.Pow(pos.z - go.z, 2)) < _sqrRadius ? true : isTrue;
             }
         }
         return isTrue;
@@ -334,7 +334,7 @@ public class AI_Manager : MonoBehaviour {
     public void AI_Reset_Position()
     {
         Track_Manager_Script.Track_Manager_Script_Instance.crashed_ai.GetComponent<Rigidbody>().useGravity = false;
-        Track_Manager_Script.Track_Manager_Script_Instance.crashed_ai.Rotate(Vector3.zero);
+        Track_Manager_Script.Track_Manager_Script_Instance.crashed_ai.localEulerAngles = Vector3.zero;
         Track_Manager_Script.Track_Manager_Script_Instance.crashed_ai.position = new Vector3(2, 0f,Track_Manager_Script.Track_Manager_Script_Instance.crashed_ai.position.z + 100f);
     }
 

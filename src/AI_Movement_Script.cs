@@ -79,7 +79,7 @@ public class AI_Movement_Script : MonoBehaviour {
                 }
                 else
                 {
-                    isAllAIActived = false;
+                    isAllAIActived = true;
                 }
             }
         }

@@ -251,7 +251,7 @@ public class Coin_Manager_Script : MonoBehaviour {
             }
         }
         Stright_Coin.transform.position = new Vector3(Stright_Coin.transform.position.x, Stright_Coin.transform.position.y, Car[UI_Manager.car_number_final].transform.position.z + stright_coin_random_pos_z);
-        Curve_Coin.transform.position = new Vector3(Stright_Coin.transform.position.x, Stright_Coin.transform.position.y, Car[UI_Manager.car_number_final].transform.position.z + curve_coin_random_pos_z);
+        Curve_Coin.transform.position = new Vector3(Curve_Coin.transform.position.x, Curve_Coin.transform.position.y, Car[UI_Manager.car_number_final].transform.position.z + curve_coin_random_pos_z);
 
 
         //For Stright_Coin_1

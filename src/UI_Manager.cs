@@ -279,6 +279,13 @@ public class UI_Manager : MonoBehaviour
 				}
 				break;
 
+			case 6:
+				{
+					Debug.Log ("Achievements Screen");
+					Action_Achievements_Back_Button();
+				}
+				break;
+
 			case 7:
 				{
 					Debug.Log ("Shop Screen");
@@ -663,6 +670,7 @@ public class UI_Manager : MonoBehaviour
 			} else if (Purchased_Car_Int_temp [selected_car_number] == 1) {
 				Debug.Log ("This car already purchased");
 				Active_Selected_Car_In_Playarea ();
+				OneTimeSelected = true;
 			}
 			Life_Counter = 0;
 		} else if (selected_car_number == 2) {
@@ -682,6 +690,7 @@ public class UI_Manager : MonoBehaviour
 				}
 			} else if (Purchased_Car_Int_temp [selected_car_number] == 1) {
 				Active_Selected_Car_In_Playarea ();
+				OneTimeSelected = true;
 			}
 			Life_Counter = 1;
 		} else if (selected_car_number == 3) {
@@ -700,6 +709,7 @@ public class UI_Manager : MonoBehaviour
 				}
 			} else if (Purchased_Car_Int_temp [selected_car_number] == 1) {
 				Active_Selected_Car_In_Playarea ();
+				OneTimeSelected = true;
 			}
 			Life_Counter = 1;
 		} else if (selected_car_number == 4) {
@@ -719,6 +729,7 @@ public class UI_Manager : MonoBehaviour
 				}
 			} else if (Purchased_Car_Int_temp [selected_car_number] == 1) {
 				Active_Selected_Car_In_Playarea ();
+				OneTimeSelected = true;
 			}
 			Life_Counter = 2;
 		}

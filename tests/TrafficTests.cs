@@ -55,6 +55,22 @@ public class TrafficTests : GameTest
     }
 
     [Fact]
+    public void A_car_with_traffic_right_ahead_in_its_lane_stays_where_it_is()
+    {
+        Without_Lower_Road();
+        StartRace();
+        foreach (var other in Scene.AI_Cars.Skip(2)) other.gameObject.SetActive(false);
+        var (car, ahead) = (Scene.AI_Cars[0], Scene.AI_Cars[1]);
+        car.position = new Vector3(-4, 1.25f, Player_Z + 20);
+        ahead.position = new Vector3(-4, 1.25f, Player_Z + 40);
+        Frame();
+        car.position = new Vector3(-4, 1.25f, Player_Z - 30);
+        ahead.position = new Vector3(-4, 1.25f, Player_Z + 10);
+        Frame();
+        Assert.True(car.position.z < Player_Z);
+    }
+
+    [Fact]
     public void Traffic_changes_lane_with_its_indicator_only_above_2000()
     {
         Without_Lower_Road();
@@ -80,6 +96,28 @@ public class TrafficTests : GameTest
         Do("wait 1.5");
         Assert.False(indicator.isPlaying);
         Assert.Equal(0f, car.localEulerAngles.y, 1);
+    }
+
+    [Fact]
+    public void A_pending_lane_change_is_called_off_when_traffic_comes_alongside()
+    {
+        Without_Lower_Road();
+        StartRace();
+        foreach (var other in Scene.AI_Cars.Skip(2)) other.gameObject.SetActive(false);
+        var (car, alongside) = (Scene.AI_Cars[0], Scene.AI_Cars[1]);
+        var indicator = car.Find_Particle("Right_Indicator");
+        Score_Manager.final_score = 2500;
+        for (int i = 0; i < 16; i++)
+        {
+            car.position = new Vector3(-2, 1.25f, Player_Z - 30);
+            alongside.position = new Vector3(4, 1.25f, Player_Z + 30);
+            Frame();
+            car.position = new Vector3(-2, 1.25f, Player_Z + 20);
+            Frame();
+            alongside.position = new Vector3(-0.6f, 1.25f, car.position.z);
+            Do("wait 1.1");
+            Assert.False(indicator.isPlaying);
+        }
     }
 
     [Fact]
