@@ -400,7 +400,7 @@ public class AI_Manager : MonoBehaviour {
     /// </summary>
     void Ten_Animation()
     {
-        GameObject coin = Instantiate(Ten_Score_Text.gameObject, Ten_Score_Origin.transform.position, Quaternion.identity) as GameObject;
+        GameObject coin = Instantiate(Ten_Score_Text.gameObject, Ten_Score_Origin.transform.position, Quaternion.identity);
         coin.tag = "Ten";
         coin.GetComponent<Renderer>().enabled = true;
         iTween.MoveTo(coin, Ten_Score_Target.transform.position, 0.5f);

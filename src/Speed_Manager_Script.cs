@@ -241,8 +241,6 @@ public class Speed_Manager_Script : MonoBehaviour
 		{
 			Speed_Fun();
 			
-			Vector3 accelerometer_input = Input.acceleration;
-
 			// Only the y field is used afterwards; it is overwritten with tilt, clamped, and
 			// scaled by 15 into a yaw angle in degrees.
 			Vector3 mousePosition = Camera.main.ScreenToWorldPoint(Car[UI_Manager.car_number_final].position);

@@ -209,7 +209,7 @@ public class Track_Manager_Script : MonoBehaviour
                 {
                     Sound_Manager_Script.Instance.Car_Relling_Sound();
 
-                    Protect_Particle.GetComponent<ParticleSystem>().Stop();
+                    Protect_Particle.Stop();
                     Protect_Particle.gameObject.SetActive(false);
                 }
                 Invoke("Stop_Torque_Effect", 0.5f);

@@ -15,14 +15,14 @@ namespace UnityEngine
 
         public static implicit operator bool(Object o) => o is not null && !o.destroyed;
 
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
-            var source = original is Component c ? c.gameObject : (GameObject)original;
+            var source = original is Component c ? c.gameObject : original as GameObject;
             var copy = source.Clone(null);
             copy.transform.position = position;
             copy.transform.rotation = rotation;
             copy.Activate();
-            return original is Component oc ? copy.GetComponent(oc.GetType()) : copy;
+            return (T)(original is Component oc ? copy.GetComponent(oc.GetType()) : (Object)copy);
         }
 
         public static void Destroy(Object obj) { if (obj) Engine.pendingDestroy.Add(obj); }

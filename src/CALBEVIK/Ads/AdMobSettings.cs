@@ -22,8 +22,7 @@ namespace CALBEVIK.Ads {
         /// Builds a new object on every call, so each caller gets its own copy of these defaults.
         /// </summary>
         public static AdMobSettings GetInstance() {
-			AdMobSettings adMobSettings = new AdMobSettings();
-            return adMobSettings;
+			return new AdMobSettings();
 		}
 	}
 }
