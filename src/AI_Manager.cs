@@ -189,21 +189,21 @@ public class AI_Manager : MonoBehaviour {
         // example, radius 20 compares against 400.
         float _sqrRadius = radius * radius;
 
-        AI_Manager[] manager = FindObjectsOfType<AI_Manager>();
+        AI_Manager[] managers = FindObjectsOfType<AI_Manager>();
         Vector3 pos = _transform.position;
 
 
-        bool isTrue = false;
-        foreach (AI_Manager _s in manager)
+        bool isNear = false;
+        foreach (AI_Manager other in managers)
         {
-            if (_s != this)
+            if (other != this)
             {
 
-                var go = _s._transform.position;
-                isTrue = (Mathf.Pow(pos.x - go.x, 2) + Mathf.Pow(pos.z - go.z, 2)) < _sqrRadius ? true : isTrue;
+                var other_pos = other._transform.position;
+                isNear = (Mathf.Pow(pos.x - other_pos.x, 2) + Mathf.Pow(pos.z - other_pos.z, 2)) < _sqrRadius ? true : isNear;
             }
         }
-        return isTrue;
+        return isNear;
     }
 
     /// <summary>
@@ -223,13 +223,13 @@ public class AI_Manager : MonoBehaviour {
             {
                 if (!IsAnyoneNear(20f))
                 {
-                    int Z_Pos1_AI1 = Random.Range(600, 700);
-                    _transform.position = new Vector3(pos_x, _transform.position.y, PlayerCar.transform.position.z + Z_Pos1_AI1);
+                    int z_offset = Random.Range(600, 700);
+                    _transform.position = new Vector3(pos_x, _transform.position.y, PlayerCar.transform.position.z + z_offset);
                 }
                 else
                 {
-                    int Z_Pos2_AI1 = Random.Range(600, 700);
-                    _transform.position = new Vector3(pos_x, _transform.position.y, PlayerCar.transform.position.z + Z_Pos2_AI1);
+                    int z_offset = Random.Range(600, 700);
+                    _transform.position = new Vector3(pos_x, _transform.position.y, PlayerCar.transform.position.z + z_offset);
                 }
             }
         }
@@ -240,13 +240,13 @@ public class AI_Manager : MonoBehaviour {
             {
                 if (!IsAnyoneNear(20f))
                 {
-                    int Z_Pos1_AI2 = Random.Range(100, 180);
-                    _transform.position = new Vector3(pos_x, _transform.position.y, PlayerCar.transform.position.z + Z_Pos1_AI2);
+                    int z_offset = Random.Range(100, 180);
+                    _transform.position = new Vector3(pos_x, _transform.position.y, PlayerCar.transform.position.z + z_offset);
                 }
                 else
                 {
-                    int Z_Pos2_AI2 = Random.Range(100, 180);
-                    _transform.position = new Vector3(pos_x, _transform.position.y, PlayerCar.transform.position.z + Z_Pos2_AI2);
+                    int z_offset = Random.Range(100, 180);
+                    _transform.position = new Vector3(pos_x, _transform.position.y, PlayerCar.transform.position.z + z_offset);
                 }
             }
         }
@@ -257,13 +257,13 @@ public class AI_Manager : MonoBehaviour {
             {
                 if (!IsAnyoneNear(20f))
                 {
-                    int Z_Pos1_AI3 = Random.Range(220, 250);
-                    _transform.position = new Vector3(pos_x, _transform.position.y, PlayerCar.transform.position.z + Z_Pos1_AI3);
+                    int z_offset = Random.Range(220, 250);
+                    _transform.position = new Vector3(pos_x, _transform.position.y, PlayerCar.transform.position.z + z_offset);
                 }
                 else
                 {
-                    int Z_Pos2_AI3 = Random.Range(220, 250);
-                    _transform.position = new Vector3(pos_x, _transform.position.y, PlayerCar.transform.position.z + Z_Pos2_AI3);
+                    int z_offset = Random.Range(220, 250);
+                    _transform.position = new Vector3(pos_x, _transform.position.y, PlayerCar.transform.position.z + z_offset);
                 }
             }
         }
@@ -274,13 +274,13 @@ public class AI_Manager : MonoBehaviour {
             {
                 if (!IsAnyoneNear(20f))
                 {
-                    int Z_Pos1_AI4 = Random.Range(290, 320);
-                    _transform.position = new Vector3(pos_x, _transform.position.y, PlayerCar.transform.position.z + Z_Pos1_AI4);
+                    int z_offset = Random.Range(290, 320);
+                    _transform.position = new Vector3(pos_x, _transform.position.y, PlayerCar.transform.position.z + z_offset);
                 }
                 else
                 {
-                    int Z_Pos2_AI4 = Random.Range(290, 320);
-                    _transform.position = new Vector3(pos_x, _transform.position.y, PlayerCar.transform.position.z + Z_Pos2_AI4);
+                    int z_offset = Random.Range(290, 320);
+                    _transform.position = new Vector3(pos_x, _transform.position.y, PlayerCar.transform.position.z + z_offset);
                 }
             }
         }
@@ -291,13 +291,13 @@ public class AI_Manager : MonoBehaviour {
             {
                 if (!IsAnyoneNear(20f))
                 {
-                    int Z_Pos1_AI5 = Random.Range(360, 390);
-                    _transform.position = new Vector3(pos_x, _transform.position.y, PlayerCar.transform.position.z + Z_Pos1_AI5);
+                    int z_offset = Random.Range(360, 390);
+                    _transform.position = new Vector3(pos_x, _transform.position.y, PlayerCar.transform.position.z + z_offset);
                 }
                 else
                 {
-                    int Z_Pos2_AI5 = Random.Range(360, 390);
-                    _transform.position = new Vector3(pos_x, _transform.position.y, PlayerCar.transform.position.z + Z_Pos2_AI5);
+                    int z_offset = Random.Range(360, 390);
+                    _transform.position = new Vector3(pos_x, _transform.position.y, PlayerCar.transform.position.z + z_offset);
                 }
             }
         }
@@ -308,13 +308,13 @@ public class AI_Manager : MonoBehaviour {
             {
                 if (!IsAnyoneNear(20f))
                 {
-                    int Z_Pos1_AI6 = Random.Range(430, 460);
-                    _transform.position = new Vector3(pos_x, _transform.position.y, PlayerCar.transform.position.z + Z_Pos1_AI6);
+                    int z_offset = Random.Range(430, 460);
+                    _transform.position = new Vector3(pos_x, _transform.position.y, PlayerCar.transform.position.z + z_offset);
                 }
                 else
                 {
-                    int Z_Pos2_AI6 = Random.Range(430, 460);
-                    _transform.position = new Vector3(pos_x, _transform.position.y, PlayerCar.transform.position.z + Z_Pos2_AI6);
+                    int z_offset = Random.Range(430, 460);
+                    _transform.position = new Vector3(pos_x, _transform.position.y, PlayerCar.transform.position.z + z_offset);
                 }
             }
         }
@@ -323,8 +323,8 @@ public class AI_Manager : MonoBehaviour {
         {
             if (isChange == true)
             {
-                int Z_Pos1_AI7 = Random.Range(510, 530);
-                _transform.position = new Vector3(pos_x, _transform.position.y, PlayerCar.transform.position.z + Z_Pos1_AI7);
+                int z_offset = Random.Range(510, 530);
+                _transform.position = new Vector3(pos_x, _transform.position.y, PlayerCar.transform.position.z + z_offset);
 
             }
         }
@@ -360,10 +360,10 @@ public class AI_Manager : MonoBehaviour {
 
             AI_Cars[i].transform.eulerAngles = Vector3.zero;
 
-            int Z_Pos1_AI_Turn = Random.Range(min_range , max_range);
+            int z_offset = Random.Range(min_range , max_range);
             // The player's world z goes into localPosition, so this spacing holds only while the
             // cars' parent sits at z 0.
-            AI_Cars[i].transform.localPosition = new Vector3(pos_x, 1.25f, PlayerCar.transform.position.z + Z_Pos1_AI_Turn);
+            AI_Cars[i].transform.localPosition = new Vector3(pos_x, 1.25f, PlayerCar.transform.position.z + z_offset);
 
             min_range = min_range + 70;
             max_range = max_range + 70;
@@ -400,10 +400,10 @@ public class AI_Manager : MonoBehaviour {
     /// </summary>
     void Ten_Animation()
     {
-        GameObject coin = Instantiate(Ten_Score_Text.gameObject, Ten_Score_Origin.transform.position, Quaternion.identity);
-        coin.tag = "Ten";
-        coin.GetComponent<Renderer>().enabled = true;
-        iTween.MoveTo(coin, Ten_Score_Target.transform.position, 0.5f);
+        GameObject ten_text = Instantiate(Ten_Score_Text.gameObject, Ten_Score_Origin.transform.position, Quaternion.identity);
+        ten_text.tag = "Ten";
+        ten_text.GetComponent<Renderer>().enabled = true;
+        iTween.MoveTo(ten_text, Ten_Score_Target.transform.position, 0.5f);
 
         Score_Manager.final_score = Score_Manager.final_score + 10;
 

@@ -11,13 +11,13 @@ public class AI_Movement_Script : MonoBehaviour {
     private float random_ai_speed;
 
     public Transform[] AI_Car;
-    private float ai1_z;
-    private float ai1_x;
+    private float ai_z;
+    private float ai_x;
 
     /// <summary>
     /// Lane x offsets for this script, narrower than the lanes used by AI_Manager.
     /// </summary>
-    private float[] array = { -1.5f, -0.5f, 0.5f, 1.5f };
+    private float[] x_Pos_Array = { -1.5f, -0.5f, 0.5f, 1.5f };
 
     private int count;
     private bool isOverTake;
@@ -39,7 +39,7 @@ public class AI_Movement_Script : MonoBehaviour {
 	/// </summary>
     void OnEnable()
     {
-        _Trans = transform;		// Transform component !!!!
+        _Trans = transform;
         Track_Manager_Script.isAI_Move = true;
     }
 
@@ -94,12 +94,12 @@ public class AI_Movement_Script : MonoBehaviour {
         {
             isOverTake = true;
 
-            int r = Random.Range(0, array.Length);
-            ai1_x = array[r];
+            int r = Random.Range(0, x_Pos_Array.Length);
+            ai_x = x_Pos_Array[r];
 
-            ai1_z = Random.Range(30, 50);
+            ai_z = Random.Range(30, 50);
 
-            AI_Car[0].transform.position = new Vector3(ai1_x, AI_Car[0].position.y, AI_Car[0].position.z + ai1_z);
+            AI_Car[0].transform.position = new Vector3(ai_x, AI_Car[0].position.y, AI_Car[0].position.z + ai_z);
             Ten_Animation();
 
             isOverTake = false;
@@ -109,12 +109,12 @@ public class AI_Movement_Script : MonoBehaviour {
         {
             isOverTake = true;
 
-            int r = Random.Range(0, array.Length);
-            ai1_x = array[r];
+            int r = Random.Range(0, x_Pos_Array.Length);
+            ai_x = x_Pos_Array[r];
 
-            ai1_z = Random.Range(60, 80);
+            ai_z = Random.Range(60, 80);
 
-            AI_Car[1].transform.position = new Vector3(ai1_x, AI_Car[1].position.y, AI_Car[1].position.z + ai1_z);
+            AI_Car[1].transform.position = new Vector3(ai_x, AI_Car[1].position.y, AI_Car[1].position.z + ai_z);
             Ten_Animation();
             isOverTake = false;
 
@@ -124,12 +124,12 @@ public class AI_Movement_Script : MonoBehaviour {
         {
             isOverTake = true;
 
-            int r = Random.Range(0, array.Length);
-            ai1_x = array[r];
+            int r = Random.Range(0, x_Pos_Array.Length);
+            ai_x = x_Pos_Array[r];
 
-            ai1_z = Random.Range(100, 120);
+            ai_z = Random.Range(100, 120);
 
-            AI_Car[2].transform.position = new Vector3(ai1_x, AI_Car[2].position.y, AI_Car[2].position.z + ai1_z);
+            AI_Car[2].transform.position = new Vector3(ai_x, AI_Car[2].position.y, AI_Car[2].position.z + ai_z);
             Ten_Animation();
             isOverTake = false;
 
@@ -139,12 +139,12 @@ public class AI_Movement_Script : MonoBehaviour {
         {
             isOverTake = true;
 
-            int r = Random.Range(0, array.Length);
-            ai1_x = array[r];
+            int r = Random.Range(0, x_Pos_Array.Length);
+            ai_x = x_Pos_Array[r];
 
-            ai1_z = Random.Range(130, 150);
+            ai_z = Random.Range(130, 150);
 
-            AI_Car[3].transform.position = new Vector3(ai1_x, AI_Car[3].position.y, AI_Car[3].position.z + ai1_z);
+            AI_Car[3].transform.position = new Vector3(ai_x, AI_Car[3].position.y, AI_Car[3].position.z + ai_z);
             Ten_Animation();
             isOverTake = false;
 
@@ -154,12 +154,12 @@ public class AI_Movement_Script : MonoBehaviour {
         {
             isOverTake = true;
 
-            int r = Random.Range(0, array.Length);
-            ai1_x = array[r];
+            int r = Random.Range(0, x_Pos_Array.Length);
+            ai_x = x_Pos_Array[r];
 
-            ai1_z = Random.Range(170, 190);
+            ai_z = Random.Range(170, 190);
 
-            AI_Car[4].transform.position = new Vector3(ai1_x, AI_Car[4].position.y, AI_Car[4].position.z + ai1_z);
+            AI_Car[4].transform.position = new Vector3(ai_x, AI_Car[4].position.y, AI_Car[4].position.z + ai_z);
             Ten_Animation();
             isOverTake = false;
 
@@ -169,12 +169,12 @@ public class AI_Movement_Script : MonoBehaviour {
         {
             isOverTake = true;
 
-            int r = Random.Range(0, array.Length);
-            ai1_x = array[r];
+            int r = Random.Range(0, x_Pos_Array.Length);
+            ai_x = x_Pos_Array[r];
 
-            ai1_z = Random.Range(200, 220);
+            ai_z = Random.Range(200, 220);
 
-            AI_Car[5].transform.position = new Vector3(ai1_x, AI_Car[5].position.y, AI_Car[5].position.z + ai1_z);
+            AI_Car[5].transform.position = new Vector3(ai_x, AI_Car[5].position.y, AI_Car[5].position.z + ai_z);
             Ten_Animation();
             isOverTake = false;
 
@@ -184,12 +184,12 @@ public class AI_Movement_Script : MonoBehaviour {
         {
             isOverTake = true;
 
-            int r = Random.Range(0, array.Length);
-            ai1_x = array[r];
+            int r = Random.Range(0, x_Pos_Array.Length);
+            ai_x = x_Pos_Array[r];
 
-            ai1_z = Random.Range(230, 250);
+            ai_z = Random.Range(230, 250);
 
-            AI_Car[6].transform.position = new Vector3(ai1_x, AI_Car[6].position.y, AI_Car[6].position.z + ai1_z);
+            AI_Car[6].transform.position = new Vector3(ai_x, AI_Car[6].position.y, AI_Car[6].position.z + ai_z);
             Ten_Animation();
             isOverTake = false;
 
@@ -198,10 +198,10 @@ public class AI_Movement_Script : MonoBehaviour {
 
     void Ten_Animation()
     {
-        GameObject coin = Instantiate(Ten_Score_Text.gameObject, Ten_Score_Origin.transform.position, Quaternion.identity);
-        coin.tag = "Ten";
-        coin.GetComponent<Renderer>().enabled = true;
-        iTween.MoveTo(coin, Ten_Score_Target.transform.position, 0.5f);
+        GameObject ten_text = Instantiate(Ten_Score_Text.gameObject, Ten_Score_Origin.transform.position, Quaternion.identity);
+        ten_text.tag = "Ten";
+        ten_text.GetComponent<Renderer>().enabled = true;
+        iTween.MoveTo(ten_text, Ten_Score_Target.transform.position, 0.5f);
 
         Score_Manager.final_score = Score_Manager.final_score + 10;
        

@@ -163,8 +163,8 @@ public class Coin_Manager_Script : MonoBehaviour {
         float pos_x = x_Pos_Array[r];
 
         // The pickup is re-placed 500 to 599 ahead of the selected car.
-        int Z_Pos1_Magnet = Random.Range(500, 600);
-        Magnet.transform.position = new Vector3(pos_x, Magnet.position.y, Car[UI_Manager.car_number_final].position.z + Z_Pos1_Magnet);
+        int z_offset = Random.Range(500, 600);
+        Magnet.transform.position = new Vector3(pos_x, Magnet.position.y, Car[UI_Manager.car_number_final].position.z + z_offset);
         Magnet.gameObject.SetActive(true);
        
         // A second pickup during an active effect does not extend it. The effect ends 20 s after
@@ -190,8 +190,8 @@ public class Coin_Manager_Script : MonoBehaviour {
         float pos_x = x_Pos_Array[r];
 
         // 1500 to 1999 ahead of the selected car, in a random lane.
-        int Z_Pos1_Magnet = Random.Range(1500, 2000);
-        Magnet.transform.position = new Vector3(pos_x, Magnet.position.y, Car[UI_Manager.car_number_final].position.z + Z_Pos1_Magnet);
+        int z_offset = Random.Range(1500, 2000);
+        Magnet.transform.position = new Vector3(pos_x, Magnet.position.y, Car[UI_Manager.car_number_final].position.z + z_offset);
     }
 
     void OnTriggerEnter(Collider col_enter)
@@ -242,12 +242,12 @@ public class Coin_Manager_Script : MonoBehaviour {
 
         for (int i = 0; i < StrightCoinCount; i++)
         {
-            Transform traffic_Parent = Stright_Coin.transform.GetChild(i);
+            Transform coin_Group = Stright_Coin.transform.GetChild(i);
 
-            for (int j = 0; j < traffic_Parent.childCount; j++)
+            for (int j = 0; j < coin_Group.childCount; j++)
             {
-                Transform onlyChild = traffic_Parent.GetChild(j);
-                onlyChild.gameObject.SetActive(true);
+                Transform coin = coin_Group.GetChild(j);
+                coin.gameObject.SetActive(true);
             }
         }
         Stright_Coin.transform.position = new Vector3(Stright_Coin.transform.position.x, Stright_Coin.transform.position.y, Car[UI_Manager.car_number_final].transform.position.z + stright_coin_random_pos_z);

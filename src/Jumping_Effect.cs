@@ -7,7 +7,7 @@ public class Jumping_Effect : MonoBehaviour {
     public float Height =2f;         // Default Height
     Vector3 IdealPos;     // Ideal Pos the object moves around
     Transform Trans;    // Cache of Transform
-    float temp;           // Calculation lessner
+    float offset;           // Offset from IdealPos this frame
     bool flag;          // Clamp Height
 
     
@@ -27,11 +27,11 @@ public class Jumping_Effect : MonoBehaviour {
         
         // PingPong gives 0..2*Height, so the offset runs from -Height to +Height. With Speed 2 and
         // Height 2 it takes two seconds each way.
-        temp = Mathf.PingPong(Time.time * Speed,2f* Height) - Height;
+        offset = Mathf.PingPong(Time.time * Speed,2f* Height) - Height;
 
         // Ideal Position
         Vector3 pos =IdealPos;
-        pos.y +=temp;
+        pos.y +=offset;
 
         Trans.position = pos;
 	}

@@ -19,11 +19,11 @@ public class Move_In_X_Axis : MonoBehaviour {
 	void Update () {
         
         // The offset runs from -Height to +Height around IdealPos along world x.
-        float temp  = Mathf.PingPong(Time.time * Intensity,2f* Height) - Height;
+        float offset  = Mathf.PingPong(Time.time * Intensity,2f* Height) - Height;
 
         // Ideal Position
         Vector3 pos =IdealPos;
-        pos.x +=temp;
+        pos.x +=offset;
 
         _Trans.position = pos;
 	}

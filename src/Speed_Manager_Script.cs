@@ -243,10 +243,10 @@ public class Speed_Manager_Script : MonoBehaviour
 			
 			// Only the y field is used afterwards; it is overwritten with tilt, clamped, and
 			// scaled by 15 into a yaw angle in degrees.
-			Vector3 mousePosition = Camera.main.ScreenToWorldPoint(Car[UI_Manager.car_number_final].position);
-			mousePosition.y = Input.acceleration.x;
-			mousePosition.y = Mathf.Clamp(mousePosition.y, -100,100);
-			Car[UI_Manager.car_number_final].rotation = Quaternion.Euler( new Vector3(0, mousePosition.y,0 ) *15);
+			Vector3 tilt = Camera.main.ScreenToWorldPoint(Car[UI_Manager.car_number_final].position);
+			tilt.y = Input.acceleration.x;
+			tilt.y = Mathf.Clamp(tilt.y, -100,100);
+			Car[UI_Manager.car_number_final].rotation = Quaternion.Euler( new Vector3(0, tilt.y,0 ) *15);
 
 			Vector3 movement = Vector3.zero;
 			movement.x = Input.acceleration.x;
@@ -319,15 +319,15 @@ public class Speed_Manager_Script : MonoBehaviour
 	{
 		Fake_Fog.SetActive(true);
 		Color c = Fake_Fog.GetComponent<Renderer>().material.color;
-		float f=0;
+		float alpha=0;
 		// Alpha rises 0.01 every 0.2 s, so the fade lasts about 20 s before the fog object is
 		// hidden.
-		while(f < 1)
+		while(alpha < 1)
 		{
-			c.a = f;
+			c.a = alpha;
 			Fake_Fog.GetComponent<Renderer>().material.color = c;
 			yield return new WaitForSeconds(0.2f);
-			f = f + 0.01f;
+			alpha = alpha + 0.01f;
 		}
 		StartCoroutine("Stop_Fog_Effect");
 	}
@@ -406,14 +406,14 @@ public class Speed_Manager_Script : MonoBehaviour
 	/// </summary>
 	IEnumerator DownAccelerationSound()
 	{
-		float f = Sound_Manager_Script.CarPitch;
-		while(f > 1)
+		float pitch = Sound_Manager_Script.CarPitch;
+		while(pitch > 1)
 		{
 			
-			Sound_Manager_Script.CarPitch = f;
+			Sound_Manager_Script.CarPitch = pitch;
 			Sound_Manager_Script.Instance.Car_Pitch_Setup();
 			yield return new WaitForSeconds(Time.deltaTime);
-			f -=0.008f;
+			pitch -=0.008f;
 		}
 	}
 
@@ -440,7 +440,7 @@ public class Speed_Manager_Script : MonoBehaviour
 	/// Shared across instances and kept between boosts, so a new boost resumes the camera distance
 	/// from its current value.
 	/// </summary>
-	static float f = 22f;
+	static float boost_cam_distance = 22f;
 	void Boost_Effect_Fun()
 	{
 		if (CALBEVIK.InputX.GetMouseButtonDown(0) || CALBEVIK.InputX.GetKeyDown(KeyCode.UpArrow))
@@ -463,17 +463,17 @@ public class Speed_Manager_Script : MonoBehaviour
 	/// </summary>
 	IEnumerator Car_Boost_Effect_On()
 	{
-		while( f <  24.5f)
+		while( boost_cam_distance <  24.5f)
 		{
-			Cam_Smooth_Follow.distance = f;
+			Cam_Smooth_Follow.distance = boost_cam_distance;
 			yield return new WaitForSeconds(Time.deltaTime);
-			f = f + 0.15f;
+			boost_cam_distance = boost_cam_distance + 0.15f;
 		}
-		while( f > 22f)
+		while( boost_cam_distance > 22f)
 		{
-			Cam_Smooth_Follow.distance = f;
+			Cam_Smooth_Follow.distance = boost_cam_distance;
 			yield return new WaitForSeconds(Time.deltaTime);
-			f = f - 0.04f;
+			boost_cam_distance = boost_cam_distance - 0.04f;
 		}
 	}
 

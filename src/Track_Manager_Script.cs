@@ -15,7 +15,7 @@ public class Track_Manager_Script : MonoBehaviour
     public GameObject Speed_Manager_Script_Obj;
 
     public GameObject Curve_Coin;
-    System.Random rs = new System.Random();
+    System.Random track_random = new System.Random();
 
     public TextMesh[] Car_Name;
     public Transform Car_Shadow;
@@ -61,7 +61,7 @@ public class Track_Manager_Script : MonoBehaviour
             // Next(1, 11) yields 1 to 10 inclusive, so Tracks needs at least ten entries; the loop
             // re-rolls until the pick differs from the current piece, so one piece is never placed
             // right after itself.
-            Random_Track_Number = rs.Next(1, 11);
+            Random_Track_Number = track_random.Next(1, 11);
         } while (Current_Track_Number == Random_Track_Number);
         Next_Track_Number = Random_Track_Number;
         // Track numbers are 1-based and array slots are 0-based, hence the minus one.

@@ -511,13 +511,13 @@ public class UI_Manager : MonoBehaviour
 	/// RGB.
 	/// </summary>
 	public void Car_Description_Show (){
-		var img = previous_btn_renderer.material.color;
+		var arrow_color = previous_btn_renderer.material.color;
 		switch(selected_car_number){
 		// On the first car only the previous arrow is dimmed. The next arrow keeps whatever alpha
 		// it had, which cases 1 to 3 have already reset to full.
 		case 0:{
-			img.a = 0.4f;
-			previous_btn_renderer.material.color = img;
+			arrow_color.a = 0.4f;
+			previous_btn_renderer.material.color = arrow_color;
 			previous_btn_renderer.transform.parent.GetComponent<Collider>().enabled = false;
 
 			Life_Red_Line[0].GetComponent<Renderer>().enabled = true;
@@ -533,9 +533,9 @@ public class UI_Manager : MonoBehaviour
 		// Each stat row has three bars; the number enabled grows with the car index, for example
 		// car 2 shows 2 life, 2 acceleration and 1 deceleration bars.
 		case 1:{
-			img.a = 1f;
-			previous_btn_renderer.material.color = img;
-			next_btn_renderer.material.color = img;
+			arrow_color.a = 1f;
+			previous_btn_renderer.material.color = arrow_color;
+			next_btn_renderer.material.color = arrow_color;
 			previous_btn_renderer.transform.parent.GetComponent<Collider>().enabled = true;
 			next_btn_renderer.transform.parent.GetComponent<Collider>().enabled = true;
 
@@ -550,9 +550,9 @@ public class UI_Manager : MonoBehaviour
 			Deceleration_Blue_Line[2].GetComponent<Renderer>().enabled = false;
 		}break;
 		case 2:{
-			img.a = 1f;
-			previous_btn_renderer.material.color = img;
-			next_btn_renderer.material.color = img;
+			arrow_color.a = 1f;
+			previous_btn_renderer.material.color = arrow_color;
+			next_btn_renderer.material.color = arrow_color;
 			previous_btn_renderer.transform.parent.GetComponent<Collider>().enabled = true;
 			next_btn_renderer.transform.parent.GetComponent<Collider>().enabled = true;
 
@@ -567,9 +567,9 @@ public class UI_Manager : MonoBehaviour
 			Deceleration_Blue_Line[2].GetComponent<Renderer>().enabled = false;
 		}break;
 		case 3:{
-			img.a = 1f;
-			previous_btn_renderer.material.color = img;
-			next_btn_renderer.material.color = img;
+			arrow_color.a = 1f;
+			previous_btn_renderer.material.color = arrow_color;
+			next_btn_renderer.material.color = arrow_color;
 			previous_btn_renderer.transform.parent.GetComponent<Collider>().enabled = true;
 			next_btn_renderer.transform.parent.GetComponent<Collider>().enabled = true;
 
@@ -585,8 +585,8 @@ public class UI_Manager : MonoBehaviour
 		}break;
 		// On the last car only the next arrow is dimmed and disabled.
 		case 4:{
-			img.a = 0.4f;
-			next_btn_renderer.material.color = img;
+			arrow_color.a = 0.4f;
+			next_btn_renderer.material.color = arrow_color;
 			previous_btn_renderer.transform.parent.GetComponent<Collider>().enabled = true;
 			next_btn_renderer.transform.parent.GetComponent<Collider>().enabled = false;
 
@@ -892,10 +892,10 @@ public class UI_Manager : MonoBehaviour
 		isRight_Hand_Status = true;
 		// Depends on Screen.width, so this must run after the screen size is known and again if it
 		// changes.
-		Vector3 newVector3 = Race_UI_Cam.ScreenToWorldPoint (new Vector3 (Screen.width, 0, 0));
-		Race_Fog_Button.position = new Vector3 (-newVector3.x, Race_Fog_Button.position.y, Race_Fog_Button.position.z);
-		Race_Pause_Button.position = new Vector3 (-newVector3.x, Race_Pause_Button.position.y, Race_Pause_Button.position.z);
-		Race_Protect_Button.position = new Vector3 (-newVector3.x, Race_Protect_Button.position.y, Race_Protect_Button.position.z);
+		Vector3 screen_edge = Race_UI_Cam.ScreenToWorldPoint (new Vector3 (Screen.width, 0, 0));
+		Race_Fog_Button.position = new Vector3 (-screen_edge.x, Race_Fog_Button.position.y, Race_Fog_Button.position.z);
+		Race_Pause_Button.position = new Vector3 (-screen_edge.x, Race_Pause_Button.position.y, Race_Pause_Button.position.z);
+		Race_Protect_Button.position = new Vector3 (-screen_edge.x, Race_Protect_Button.position.y, Race_Protect_Button.position.z);
 
 		Handed_Status_Int = 1;
 		PlayerPrefsX.SetInt ("Handed_Status_Prefs", Handed_Status_Int);
@@ -910,10 +910,10 @@ public class UI_Manager : MonoBehaviour
 		isRight_Hand_Status = false;
 		// Left-handed places the buttons at edge x minus a fraction of it: x - x/2.8. For example,
 		// an edge x of 5 gives about 3.21.
-		Vector3 newVector3 = Race_UI_Cam.ScreenToWorldPoint (new Vector3(Screen.width,0,0));
-		Race_Fog_Button.position = new Vector3 (newVector3.x - (newVector3.x / 2.8f), Race_Fog_Button.position.y, Race_Fog_Button.position.z);
-		Race_Pause_Button.position = new Vector3 (newVector3.x - (newVector3.x / 2.8f), Race_Pause_Button.position.y, Race_Pause_Button.position.z);
-		Race_Protect_Button.position = new Vector3 (newVector3.x - (newVector3.x / 2.8f), Race_Protect_Button.position.y, Race_Protect_Button.position.z);
+		Vector3 screen_edge = Race_UI_Cam.ScreenToWorldPoint (new Vector3(Screen.width,0,0));
+		Race_Fog_Button.position = new Vector3 (screen_edge.x - (screen_edge.x / 2.8f), Race_Fog_Button.position.y, Race_Fog_Button.position.z);
+		Race_Pause_Button.position = new Vector3 (screen_edge.x - (screen_edge.x / 2.8f), Race_Pause_Button.position.y, Race_Pause_Button.position.z);
+		Race_Protect_Button.position = new Vector3 (screen_edge.x - (screen_edge.x / 2.8f), Race_Protect_Button.position.y, Race_Protect_Button.position.z);
 
 		Handed_Status_Int = 0;
 		PlayerPrefsX.SetInt ("Handed_Status_Prefs", Handed_Status_Int);
