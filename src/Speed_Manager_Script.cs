@@ -142,7 +142,7 @@ public class Speed_Manager_Script : MonoBehaviour
 
 	void OnEnable()
 	{
-		Sound_Manager_Script.CarPitch = 1;
+		Sound_Manager_Script.CarPitch = Sound_Manager_Script.CarMinPitch;
 
 		if(UI_Manager.isNovice_Status)
 		{
@@ -407,7 +407,7 @@ public class Speed_Manager_Script : MonoBehaviour
 	IEnumerator DownAccelerationSound()
 	{
 		float pitch = Sound_Manager_Script.CarPitch;
-		while(pitch > 1)
+		while(pitch > Sound_Manager_Script.CarMinPitch)
 		{
 			
 			Sound_Manager_Script.CarPitch = pitch;
