@@ -35,7 +35,7 @@ public class UI_Manager : MonoBehaviour
 	public GameObject Car_Menu_Empty, Items_Menu_Empty;
 
 	public Texture2D[] Title_Lang;
-	string SysLang;
+	string Current_Lang;
 	public GameObject Main_Screen_Title;
 
 	public GameObject AI_Car_Empty;
@@ -182,9 +182,9 @@ public class UI_Manager : MonoBehaviour
 	/// Any language not listed falls back to index 0, the same texture as English.
 	/// </summary>
 	void Title_Language_Img_Fun (){
-		SysLang = AISLocalizationController.GetSelectedLanguage.ToString ();
-		Debug.Log ("Current Lang : " + SysLang);
-		switch (SysLang){
+		Current_Lang = AISLocalizationController.GetSelectedLanguage.ToString ();
+		Debug.Log ("Current Lang : " + Current_Lang);
+		switch (Current_Lang){
 		case "English": {Main_Screen_Title.GetComponent<Renderer>().material.mainTexture = Title_Lang[0];} break;
 		case "Spanish": {Main_Screen_Title.GetComponent<Renderer>().material.mainTexture = Title_Lang[1];} break;
 		case "Arabic": {Main_Screen_Title.GetComponent<Renderer>().material.mainTexture = Title_Lang[2];} break;
