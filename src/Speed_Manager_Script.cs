@@ -56,7 +56,7 @@ public class Speed_Manager_Script : MonoBehaviour
 	float ft;
 	float fog_range = 3000;
 	float dis_speed = 500;
-	int x = 2;
+	int speed_level = 2;
 
 	void Start()
 	{
@@ -430,7 +430,7 @@ public class Speed_Manager_Script : MonoBehaviour
 				Min_Speed = Min_Speed + 8;
 				Current_Speed = Current_Speed + 8;
 				dis_speed = dis_speed + dis_speed;
-				x++;
+				speed_level++;
 				speedflag=false;
 			}
 		}
